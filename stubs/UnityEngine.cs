@@ -356,7 +356,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	public static class Input {
 		internal static KeyCode? released;
@@ -390,7 +390,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum WrapMode { Default, Once, Loop }
+	public enum WrapMode { Default, Loop }
 
 	public class Animation : Behaviour {
 		public WrapMode wrapMode;
