@@ -35,9 +35,7 @@ namespace UnityEngine {
 		}
 
 		public static void DontDestroyOnLoad (Object target) {
-			GameObject g = target as GameObject ?? ((Component) target).gameObject;
-			while (g.transform.parent != null) g = g.transform.parent.gameObject;
-			g.kept = true;
+			(target as GameObject ?? ((Component) target).gameObject).root.kept = true;
 		}
 	}
 
@@ -54,6 +52,10 @@ namespace UnityEngine {
 			this.name = name;
 			transform = new Transform { gameObject = this };
 			Engine.scene.Add (this);
+		}
+
+		internal GameObject root {
+			get { return transform.parent == null ? this : transform.parent.gameObject.root; }
 		}
 
 		internal bool activeInHierarchy {
@@ -418,10 +420,7 @@ namespace UnityEngine {
 		public static void LoadLevel (string name) {
 			Debug.Log ("Scene loaded: " + name);
 			loadedLevelName = name;
-			Engine.scene.RemoveAll (g => {
-				while (g.transform.parent != null) g = g.transform.parent.gameObject;
-				return !g.kept;
-			});
+			Engine.scene.RemoveAll (g => !g.root.kept);
 		}
 
 		public static AsyncOperation LoadLevelAsync (string name) {
