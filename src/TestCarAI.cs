@@ -129,7 +129,7 @@ public class TestCarAI : MonoBehaviour {
 	
 	
 	IEnumerator CheckCollision(){
-		bool CollisionDetected = false;
+		CollisionDetected = false;
 		for(int i = 0; i < AIcars.Length; i++){
 			if(AIcars[i].GetComponent<TestCarAI>().enabled == true && CarID != AIcars[i].GetComponent<TestCarAI>().CarID){
 				

@@ -7,7 +7,7 @@ public class TrafficController : MonoBehaviour
 	public GameObject TestCar;
 	public int ShowAiCarDistance;
 	[HideInInspector]public GameObject[] Waypoints;
-	[HideInInspector]public GameObject[] AiCars;
+	[HideInInspector]public GameObject[] AiCars = new GameObject[0];
 		[HideInInspector]public GameObject AiCarHolder;
 		float CheckAiCarTimer = 0.0f;
 	void Start () 

@@ -146,4 +146,39 @@ public class RuleTests {
 		Assert.Equal (0, ai.dirNum);
 		Assert.False (ai.TakeWP);
 	}
+
+	[Fact]
+	public void CarStopsWhileAnotherCarIsCloseBehind () {
+		TestCarAI[] cars = new TestCarAI[2];
+		for (int i = 0; i < 2; i++) {
+			GameObject car = new GameObject ("TestCar") { tag = "TestAI" };
+			car.transform.position = new Vector3 (0, 0, 5 * i);
+			cars[i] = car.AddComponent<TestCarAI> ();
+			cars[i].CarID = i;
+			cars[i].LOD_0 = cars[i].LOD_1 = new GameObject ("LOD");
+		}
+		Engine.Frame ();
+		foreach (TestCarAI car in cars) car.DisableCarSwitch (true);
+
+		Engine.Run (1.5f);
+		Assert.True (cars[1].transform.position.z < 11);
+		Assert.True (cars[0].transform.position.z > 7);
+	}
+
+	[Fact]
+	public void TrafficChecksFindNoCarsWhileASpawnOutlastsTheirSecond () {
+		GameObject testCar = new GameObject ("TestCar") { tag = "TestAI" };
+		TestCarAI prefab = testCar.AddComponent<TestCarAI> ();
+		prefab.LOD_0 = prefab.LOD_1 = testCar;
+		testCar.SetActive (false);
+		TrafficController traffic = new GameObject ("TrafficController").AddComponent<TrafficController> ();
+		traffic.PlayerGameObject = testCar;
+		traffic.TestCar = testCar;
+		for (int i = 0; i < 60; i++) new GameObject ("Waypoint") { tag = "TestWaypoints" };
+		var log = new StringWriter ();
+		Console.SetOut (log);
+
+		Engine.Run (1.3f);
+		Assert.DoesNotContain ("Exception", log.ToString ());
+	}
 }
