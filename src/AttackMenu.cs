@@ -22,7 +22,7 @@ public class AttackMenu : MonoBehaviour {
 	/// Set while the attack wait runs; blocks a second Attack and also Retreat until AttackTimer
 	/// clears it.
 	/// </summary>
-	bool bl;
+	bool Attacking;
 
 	// Use this for initialization
 	void Start () {
@@ -77,11 +77,11 @@ public class AttackMenu : MonoBehaviour {
 	}
 
 	public void Attack () {
-		if (bl == false) {
+		if (Attacking == false) {
 			// With zero squad members no wait starts and the player is sent to hire gangsters
 			// instead.
 			if (saves.AttackSquadMembers > 0) {
-				bl = true;
+				Attacking = true;
 				HUD_CameraScript hud = GameObject.Find ("UI Root").GetComponent<HUD_CameraScript> ();
 				hud.POPSoundSource.PlayOneShot (hud.SearchSound);
 				WaitAMomentMenu.SetActive (true);
@@ -94,7 +94,7 @@ public class AttackMenu : MonoBehaviour {
 	}
 
 	public void Retreat () {
-		if (bl == false) {
+		if (Attacking == false) {
 			CloseMenu ();
 		}
 	}
@@ -122,7 +122,7 @@ public class AttackMenu : MonoBehaviour {
 	IEnumerator AttackTimer () {
 		yield return new WaitForSeconds(5);
 		WaitAMomentMenu.SetActive(false);
-		bl = false;
+		Attacking = false;
 		TempBuilding.PlayerAttack ();
 	}
 }
