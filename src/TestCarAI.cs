@@ -19,7 +19,7 @@ public class TestCarAI : MonoBehaviour {
 		[HideInInspector] public float dirNum;
 
 		GameObject[] AIcars;
-	float distim;
+	float CheckCollisionTimer;
 		bool Pause;
 	bool CollisionDetected;
 
@@ -42,11 +42,11 @@ public class TestCarAI : MonoBehaviour {
 		DisableCarSwitch (false);
 		}
 		
-	public void DisableCarSwitch(bool BOOL){
+	public void DisableCarSwitch(bool Enable){
 		if(enabled == true){
-			enabled = BOOL;
+			enabled = Enable;
 			}else{
-			enabled = BOOL;
+			enabled = Enable;
 
 		}
 		}
@@ -72,10 +72,10 @@ public class TestCarAI : MonoBehaviour {
 				}
 				
 				
-				distim += Time.deltaTime;
-				if(distim > 1.0f)
+				CheckCollisionTimer += Time.deltaTime;
+				if(CheckCollisionTimer > 1.0f)
 				{
-						distim = 0;
+						CheckCollisionTimer = 0;
 						StartCoroutine(CheckCollision());
 				}
 
@@ -133,12 +133,12 @@ public class TestCarAI : MonoBehaviour {
 		for(int i = 0; i < AIcars.Length; i++){
 			if(AIcars[i].GetComponent<TestCarAI>().enabled == true && CarID != AIcars[i].GetComponent<TestCarAI>().CarID){
 				
-				Vector3 toTargetn = (AIcars[i].transform.position - transform.position).normalized;
-				float nnm = Vector3.Dot(toTargetn, transform.forward);
+				Vector3 toTarget = (AIcars[i].transform.position - transform.position).normalized;
+				float dot = Vector3.Dot(toTarget, transform.forward);
 
 				// A dot product below -0.95 means the other car lies within about 18 degrees of
 				// straight behind. One car is checked per frame.
-				if(nnm < -0.95f && nnm > -1.05f)
+				if(dot < -0.95f && dot > -1.05f)
 				{
 					if(Vector3.Distance(transform.position, AIcars[i].transform.position) < 8)
 					{
@@ -162,7 +162,7 @@ public class TestCarAI : MonoBehaviour {
 				TurnedAmmount = 0.0f; 
 				TakeWP = false;
 				TakeWPTimer = 0.0f;
-				distim = 0.0f;
+				CheckCollisionTimer = 0.0f;
 				CollisionDetected = false;
 
 		}
@@ -176,8 +176,8 @@ public class TestCarAI : MonoBehaviour {
 				{
 				// The integer Random.Range excludes its maximum, so this gives 0 or 1 and half the
 				// cars turn right.
-				int HowMany = Random.Range(0,2);
-				if(HowMany == 1)
+				int RandomTurn = Random.Range(0,2);
+				if(RandomTurn == 1)
 				{
 				Turning = true;
 				dirNum = 1.0f;
