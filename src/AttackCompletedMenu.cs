@@ -26,8 +26,8 @@ public class AttackCompletedMenu : MonoBehaviour {
 	/// Expects OpenMenu to have set TempBuilding and AttackWon first; a BuildingType outside 1 to
 	/// 10 leaves InfoLabel with its previous text.
 	/// </summary>
-	public void SetupMenu (int GangstersKilled, int GangstersLostt) {
-		GangstersLost.text = "" + GangstersLostt;
+	public void SetupMenu (int GangstersKilled, int LostGangsters) {
+		GangstersLost.text = "" + LostGangsters;
 		gangstersKilled.text = "" + GangstersKilled;
 
 		if(AttackWon){
