@@ -13,9 +13,8 @@ public class StartAppBackPlugin : MonoBehaviour
 	{
 
 	if (Input.GetKeyUp (KeyCode.Escape)) {
-			string go_name = gameObject.name;
 			// The game quits only when the StartApp back handler returns false.
-			if (!StartApp.StartAppWrapper.onBackPressed (go_name)) {
+			if (!StartApp.StartAppWrapper.onBackPressed (gameObject.name)) {
 				exit ();
 			}
 		}
